@@ -391,8 +391,7 @@ public class Menuman : MonoBehaviour
 		int currenid = PlayerPrefs.GetInt ("currenttruckid");
 		if (PlayerPrefs.GetString ("truck_no" + currenid + "available") == "true") {			
 		} else {
-			// Strictly greater: a price equal to the current money is refused.
-			if (PlayerPrefs.GetInt ("total_money") > PlayerPrefs.GetInt ("truck_no" + currenid + "price")) {
+			if (PlayerPrefs.GetInt ("total_money") >= PlayerPrefs.GetInt ("truck_no" + currenid + "price")) {
 				PlayerPrefs.SetString ("truck_no" + currenid + "available", "true");
 				PlayerPrefs.SetInt ("total_money", PlayerPrefs.GetInt ("total_money") - PlayerPrefs.GetInt ("truck_no" + currenid + "price"));
 				totalmoneyui.GetComponent<Text> ().text = "MONEY : " + PlayerPrefs.GetInt ("total_money");
@@ -563,6 +562,7 @@ public class Menuman : MonoBehaviour
 	}
 	
 	public void Watch_Videobut(){
+		Adservice.ShowRewardedVideo(Watched_video);
 	}
 	
 	public void Watchlater_Videobut(){
