@@ -337,6 +337,9 @@ public class Menuman : MonoBehaviour
 		}else if(currenid==1){
 			changetruckprevuibut.GetComponent<Button>().interactable=false;
 			changetrucknextuibut.GetComponent<Button>().interactable=true;
+		}else{
+			changetruckprevuibut.GetComponent<Button>().interactable=true;
+			changetrucknextuibut.GetComponent<Button>().interactable=true;
 		}
 		totalmoneyui.SetActive (true);
 		totaldriverxpui.SetActive (true);

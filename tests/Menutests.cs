@@ -146,6 +146,8 @@ public class Menutests
 		Assert.Contains("truck_panel 3 \"PRICE : 1500\"",screen);
 		Assert.Contains("changetrucknextuibut (greyed)",screen);
 		Assert.Contains("truck_panel 2 ",Enter("ChangeTruckPrev"));
+		screen=Enter("TruckBuybut","ChangeTruckNext","Backtomainmenubut","Garagebut");
+		Assert.Contains("truck_panel 2 \"SELECTED\"\n    changetrucknextuibut\n    changetruckprevuibut\n",screen);
 	}
 
 	[Fact]
